@@ -1,0 +1,9 @@
+/// <summary>
+/// Wool pack sizes on sale.
+/// </summary>
+public enum WoolPackType
+{
+	WoolPack1,
+	WoolPack2,
+	WoolPack3,
+}
