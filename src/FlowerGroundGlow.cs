@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the glow under a flower.
+/// </summary>
+public class FlowerGroundGlow : MonoBehaviour
+{
+}
