@@ -24,8 +24,6 @@ public class Wool : MonoBehaviour
 			woolModel.localScale = Vector3.Lerp(startScale, endScale, elapsed / seconds);
 			yield return null;
 		}
-
-		woolModel.localScale = endScale;
 	}
 
 	public void IncreaseWoolAmount(float amount)
