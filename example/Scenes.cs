@@ -255,8 +255,11 @@ public static class Scenes
 
 	static void Medals(Component script)
 	{
-		foreach (string medal in new[] { "bronze", "silver", "gold" })
-			Set(script, medal, Make(medal, script.transform, typeof(Image)));
+		foreach (string medal in new[] { "bronze", "silver", "gold" }) {
+			GameObject shown = Make(medal, script.transform, typeof(Image));
+			shown.SetActive(false);
+			Set(script, medal, shown);
+		}
 	}
 
 	static OneTimePopup Popup(string god, UnlockableType type, Transform parent)
