@@ -25,7 +25,5 @@ namespace UnityEngine
 			Vector3 local = new Vector3((2 * p.x - 1) * t * aspect, (2 * p.y - 1) * t, 1);
 			return new Ray(transform.position, transform.rotation * local);
 		}
-
-		public Ray ScreenPointToRay(Vector3 p) => ViewportPointToRay(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
 	}
 }

@@ -80,7 +80,7 @@ namespace UnityEngine
 			pendingLoad = null;
 			PlayerPrefs.DeleteAll();
 			Resources.cache.Clear();
-			pressed = released = Input.down = Input.up = Input.held = false;
+			pressed = released = Input.down = Input.up = false;
 			Input.mousePosition = Vector3.zero;
 			Input.touches = new Touch[0];
 			Input.multiTouchEnabled = true;
@@ -94,8 +94,8 @@ namespace UnityEngine
 		}
 
 		public static void SetMousePosition(Vector3 position) => Input.mousePosition = position;
-		public static void PressMouse() { pressed = Input.held = true; }
-		public static void ReleaseMouse() { released = true; Input.held = false; }
+		public static void PressMouse() => pressed = true;
+		public static void ReleaseMouse() => released = true;
 		public static void Click(Vector3 position) { SetMousePosition(position); PressMouse(); ReleaseMouse(); }
 		public static void SetTouches(params Touch[] touches) => Input.touches = touches ?? new Touch[0];
 
@@ -223,14 +223,13 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static bool down, up, held;
+		internal static bool down, up;
 		public static Vector3 mousePosition { get; internal set; }
 		public static Touch[] touches { get; internal set; } = new Touch[0];
 		public static int touchCount => touches.Length;
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool GetMouseButtonDown(int button) => button == 0 && down;
 		public static bool GetMouseButtonUp(int button) => button == 0 && up;
-		public static bool GetMouseButton(int button) => button == 0 && held;
 	}
 
 	public static class Screen

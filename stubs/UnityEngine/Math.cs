@@ -131,7 +131,6 @@ namespace UnityEngine
 		public static Color white => new Color(1, 1, 1);
 		public static Color yellow => new Color(1, 0.92f, 0.016f);
 		public static Color cyan => new Color(0, 1, 1);
-		public static Color clear => new Color(0, 0, 0, 0);
 	}
 
 	public static class Mathf
@@ -158,7 +157,6 @@ namespace UnityEngine
 	{
 		public Vector3 center, size;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents => size * 0.5f;
 	}
 
 	public struct Ray
