@@ -82,10 +82,12 @@ static class Program
 		int wool = IOManager.PlayerStatistics.Wool;
 		shop.BuySelectedItem();
 		PantheonGodTier tier1 = Get<PantheonGodTier>("ZeusTier1");
-		Print("Buy it: wool {0} -> {1}, Zeus power level {2}, tier 1 shown bought {3}, popup \"{4}\" shown {5}", wool, IOManager.PlayerStatistics.Wool,
+		OneTimePopup zeusPopup = Get<OneTimePopup>("ZeusPopup");
+		WorldMapLevel level4 = Get<WorldMapLevel>("Level04");
+		Print("Buy it: wool {0} -> {1}, Zeus power level {2}, tier 1 shown bought {3}, popup \"{4}\" shown {5}, Level04 {6}", wool, IOManager.PlayerStatistics.Wool,
 			IOManager.PlayerStatistics.GetGodPower(God.Zeus).Level, tier1.GetComponent<Image>().color.Equals(tier1.iconBackgroundColorBought),
-			Get<OneTimePopup>("ZeusPopup").headline.text, Find("ZeusPopup").activeSelf);
-		Find("ZeusPopup").SetActive(false);
+			zeusPopup.headline.text, zeusPopup.background.activeSelf, level4.GetComponent<Image>().sprite == level4.lockedTexture ? "locked" : "unlocked");
+		zeusPopup.background.SetActive(false);
 		Find("Pantheon").SetActive(false);
 
 		Get<WorldMapLevel>("Level01").ShowDetails();

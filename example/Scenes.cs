@@ -144,7 +144,7 @@ public static class Scenes
 		shop.outOfWoolPanel = Blank(Make<OutOfWool>("OutOfWool", pantheon));
 		shop.outOfWoolPanel.gameObject.SetActive(false);
 		shop.zeusPopupPanel = zeusPopup.gameObject;
-		gods.objectsThatOverruleTextureLookup = new[] { shop.outOfWoolPanel.gameObject, hermesPopup.gameObject, zeusPopup.gameObject };
+		gods.objectsThatOverruleTextureLookup = new[] { shop.outOfWoolPanel.gameObject, hermesPopup.background, zeusPopup.background };
 		End();
 	}
 
@@ -270,7 +270,6 @@ public static class Scenes
 		popup.unlockableType = type;
 		popup.background = Make("PopupBackground", popup.transform, typeof(Image));
 		popup.background.SetActive(false);
-		popup.gameObject.SetActive(false);
 		return popup;
 	}
 

@@ -178,6 +178,7 @@ public class PantheonGeneralShopArea : MonoBehaviour {
 			}
 			// Wool is taken after the item is granted and before saving, so one save records both.
 			IOManager.PlayerStatistics.Wool -= priceOfSelectedBuyable;
+			PantheonEvents.FireOnChangeWoollet(IOManager.PlayerStatistics.Wool);
             IOManager.Save();
 
 			// Refreshes every visible tier and consumable button so bought colours and counts

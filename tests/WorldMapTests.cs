@@ -291,12 +291,10 @@ public class WorldMapTests : IDisposable
 		Unlockables.CheckForUnlocks("Level05");
 		Map();
 		OneTimePopup hermes = Get<OneTimePopup>("HermesPopup"), zeus = Get<OneTimePopup>("ZeusPopup");
-		hermes.gameObject.SetActive(true);
 		Assert.Equal(("Hermes unlocked", "Hermes joins you. Visit him in the pantheon."), (hermes.headline.text, hermes.description.text));
 		Assert.True(hermes.background.activeSelf);
 		Assert.False(PlayerPrefs.HasKey("HermesJustUnlocked"));
 		Assert.Equal(0, Stats.GetGodPower(God.Hermes).Level);
-		zeus.gameObject.SetActive(true);
 		Assert.Equal("Zeus's power", zeus.headline.text);
 		Assert.False(zeus.background.activeSelf);
 	}
@@ -390,6 +388,7 @@ public class WorldMapTests : IDisposable
 	{
 		Stats.Wool = 300;
 		Power(God.Zeus, 0);
+		Done(7, 3, 3, 1, 5, 2);
 		Map();
 		Pantheon();
 		PantheonGeneralShopArea shop = Get<PantheonGeneralShopArea>("ShopArea");
@@ -397,10 +396,14 @@ public class WorldMapTests : IDisposable
 		tier1.BuyTier();
 		shop.BuySelectedItem();
 		Assert.Equal((50, 1), (Stats.Wool, Stats.GetGodPower(God.Zeus).Level));
+		// Level04 waits for Zeus at power level 1: it opens on the map at once.
+		Assert.Equal("11110", Locks());
+		Lvl(4).ShowDetails();
+		Assert.True(Find("LevelDetailsOverlay").activeSelf);
 		Assert.Equal(tier1.iconBackgroundColorBought, tier1.GetComponent<Image>().color);
 		Assert.False(shop.tierDescriptionPanel.activeSelf);
 		OneTimePopup popup = Get<OneTimePopup>("ZeusPopup");
-		Assert.True(popup.gameObject.activeSelf && popup.background.activeSelf);
+		Assert.True(popup.background.activeSelf);
 		IOManager.Load();
 		Assert.Equal((50, 1), (Stats.Wool, Stats.GetGodPower(God.Zeus).Level));
 	}
@@ -531,7 +534,7 @@ public class WorldMapTests : IDisposable
 		Assert.Equal("Out of wool", panel.headlineText.text);
 		Assert.Equal((249, 0, 0), (Stats.Wool, Stats.GetGodPower(God.Zeus).Level, paused));
 		Assert.True(Find("TierDescriptionPanel").activeSelf);
-		Assert.False(Find("ZeusPopup").activeSelf);
+		Assert.False(Get<OneTimePopup>("ZeusPopup").background.activeSelf);
 	}
 
 	[Fact]
