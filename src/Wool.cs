@@ -10,18 +10,18 @@ public class Wool : MonoBehaviour
 	public float woolSizeIncrease = 0.1f;
 
 	/// <summary>
-	/// Grows the wool model by woolSizeIncrease on each axis, evenly over the given seconds.
+	/// Grows the wool model by woolSizeIncrease on each axis, evenly over the given seconds. Each frame
+	/// adds its share of the step, so growths that overlap add up.
 	/// </summary>
 	public IEnumerator IncreaseWoolSize(float seconds)
 	{
-		Vector3 startScale = woolModel.localScale;
-		Vector3 endScale = startScale + Vector3.one * woolSizeIncrease;
 		float elapsed = 0.0f;
 
 		while (elapsed < seconds)
 		{
-			elapsed += Time.deltaTime;
-			woolModel.localScale = Vector3.Lerp(startScale, endScale, elapsed / seconds);
+			float share = Mathf.Min(Time.deltaTime, seconds - elapsed);
+			elapsed += share;
+			woolModel.localScale += Vector3.one * (woolSizeIncrease * share / seconds);
 			yield return null;
 		}
 	}

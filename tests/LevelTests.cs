@@ -477,12 +477,14 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Theory]
-	[InlineData(100, 10f, false, false, "6 8 10")]
-	[InlineData(99, 10f, true, false, "6 10 14")]
-	[InlineData(99, 1f, false, false, "6 10 14")]
-	[InlineData(99, 10f, false, true, "4 13 15")]
+	[InlineData(100, 1.5f, 10f, false, false, "6 8 10")]
+	[InlineData(99, 1.5f, 10f, true, false, "6 10 14")]
+	[InlineData(99, 1.5f, 1f, false, false, "6 10 14")]
+	[InlineData(99, 1.5f, 10f, false, true, "4 13 15")]
+	// The later bites land while the first bite's growth still runs: the growths add up.
+	[InlineData(99, 0.3f, 10f, false, true, "4 6 6")]
 	// Bites in quarter seconds after the sheep arrives.
-	public void FlowerSpeedChangeAltersBiteTimer(int total, float revert, bool reset, bool late, string bites)
+	public void FlowerSpeedChangeAltersBiteTimer(int total, float speed, float revert, bool reset, bool late, string bites)
 	{
 		var fl = Flo(out Sheep s);
 		fl.totalWool = total;
@@ -490,11 +492,12 @@ public class LevelTests : System.IDisposable
 		float t0 = Time.time;
 		fl.SendMessage(In, s.collider);
 		if (late) Engine.Run(1.05f);
-		LevelEvents.FireOnFlowerSpeedChange(1.5f, revert);
+		LevelEvents.FireOnFlowerSpeedChange(speed, revert);
 		if (reset) LevelEvents.FireOnResetFlowerTimer();
-		Engine.Run(4);
+		Engine.Run(4.75f);
 		Assert.Equal(new[] { 33, 33, 33 }, wool);
 		Assert.Equal(bites, string.Join(" ", woolAt.Select(t => System.Math.Round((t - t0) * 4))));
+		Near(Vector3.one * 1.3f, s.transform.Find("WoolModel").localScale);
 	}
 
 	[Theory]
