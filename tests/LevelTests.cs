@@ -667,6 +667,9 @@ public class LevelTests : System.IDisposable
 		ta.Play("Disappear");
 		Engine.Run(1.1f);
 		Assert.False(t.gameObject.activeSelf);
+		t.Show();
+		Engine.Run(1.1f);
+		Assert.True(t.gameObject.activeSelf);
 		g.Show();
 		Assert.True(g.gameObject.activeSelf);
 		Assert.True(g.GetComponent<Animator>().GetTrigger("TriggerFeedback"));

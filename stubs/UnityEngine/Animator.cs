@@ -16,7 +16,8 @@ namespace UnityEngine
 		string state = "";
 		float entered;
 
-		void OnEnable() => entered = Time.time;
+		// Switched on again, it starts from its default state.
+		void OnEnable() { state = ""; entered = Time.time; }
 
 		public void SetBool(string name, bool value) => p[name] = value;
 		public bool GetBool(string name) => p.TryGetValue(name, out object v) && v is true;
