@@ -106,12 +106,12 @@ public static class Scenes
 		Make<WorldMapWrenchButton>("WrenchButton", r, typeof(Image)).settingsOverlay = settings;
 		OneTimePopup hermesPopup = Popup("Hermes", UnlockableType.HermesPopup, r), zeusPopup = Popup("Zeus", UnlockableType.ZeusPopup, r);
 
-		// The pantheon, opened by the pantheon button. The deities come before the shop area: they
-		// handle an activation first, then the shop opens the panel.
+		// The pantheon, opened by the pantheon button. The shop area comes before the deities: it
+		// opens a deity's panel before the other deities deactivate.
 		Transform pantheon = Make("Pantheon", r).transform;
 		pantheon.gameObject.SetActive(false);
-		GodsPanel gods = Make<GodsPanel>("GodsPanel", pantheon, typeof(RectTransform));
 		PantheonGeneralShopArea shop = Blank(Make<PantheonGeneralShopArea>("ShopArea", pantheon));
+		GodsPanel gods = Make<GodsPanel>("GodsPanel", pantheon, typeof(RectTransform));
 		// The colour code: for each deity a band 10 texels wide, of red 10 * (God value) / 255.
 		gods.godColorTexture = new Texture2D(120, 10);
 		for (int x = 0; x < 120; x++)

@@ -116,9 +116,9 @@ public class GodsPanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Polls the mouse-up here, in FixedUpdate.
+	/// Polls the mouse-up here, in Update, since the button-up flag lasts a single frame.
 	/// </summary>
-	void FixedUpdate(){
+	void Update(){
 		if (Input.GetMouseButtonUp(0)){		
 			// Any active overlay (shop, popups) swallows the tap so taps on it never select a
 			// deity behind it.
@@ -128,11 +128,12 @@ public class GodsPanel : MonoBehaviour {
 				}
 			}
 		
-			int x = (int)(Input.mousePosition.x * widthMultiplier);
-			int y = (int)(Input.mousePosition.y * heightMultiplier);
+			int x = (int)Mathf.Clamp(Input.mousePosition.x * widthMultiplier, 0, godColorTexture.width - 3);
+			int y = (int)Mathf.Clamp(Input.mousePosition.y * heightMultiplier, 0, godColorTexture.height - 3);
 		
 			// Samples a 3x3 block whose lower-left corner is the tap, evening out single stray
-			// texels; a tap at the top or right edge can push the block past the texture bounds.
+			// texels; the corner is held back from the top and right edges so the block stays
+			// inside the texture.
 			Color[] colors = godColorTexture.GetPixels(x, y, 3, 3);		
 		
 			float total = 0;		

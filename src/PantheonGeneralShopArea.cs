@@ -63,12 +63,11 @@ public class PantheonGeneralShopArea : MonoBehaviour {
 			panel.SetActive(false);
 		}
 		
-		// activePanel is cleared whenever it is any shop panel, even if a different panel was the
-		// one just hidden.
-		if (activePanel == zeusShopPanel || activePanel == hermesShopPanel || activePanel == aphroditeShopPanel || 
+		// activePanel is cleared only when it is the shop panel just hidden.
+		if (activePanel == panel && (activePanel == zeusShopPanel || activePanel == hermesShopPanel || activePanel == aphroditeShopPanel || 
 		    activePanel == apolloShopPanel || activePanel == aresShopPanel || activePanel == artemisShopPanel ||
 		    activePanel == athenaShopPanel || activePanel == demeterShopPanel || activePanel == dionysusShopPanel ||
-		    activePanel == hadesShopPanel || activePanel == poseidonShopPanel || activePanel == hephaestusShopPanel ){
+		    activePanel == hadesShopPanel || activePanel == poseidonShopPanel || activePanel == hephaestusShopPanel )){
 			activePanel = null;
 		}
 	}

@@ -341,11 +341,14 @@ public class WorldMapTests : IDisposable
 		PantheonGod zeus = Get<PantheonGod>("ZeusImage"), hermes = Get<PantheonGod>("HermesImage"), apollo = Get<PantheonGod>("ApolloImage");
 		Assert.True(zeus.isActivated);
 		Assert.True(Find("ZeusShop").activeSelf);
-		Tap(God.Hermes);
-		Tap(God.Hermes);
+		// A frame shorter than the physics step still reads the tap.
+		Engine.Click(Scenes.GodPoint(God.Hermes));
+		Engine.Step(0.001f);
 		Assert.True(hermes.isActivated);
+		Tap(God.Hermes);
 		Assert.False(zeus.isActivated);
 		Assert.Equal((true, false), (Find("HermesShop").activeSelf, Find("ZeusShop").activeSelf));
+		Assert.Equal(God.Hermes, Get<PantheonGeneralShopArea>("ShopArea").GetSelectedGod());
 		Assert.Same(Find("Hermes").transform, Find("Glow").transform.parent);
 		AudioSource tone = Assert.Single(UnityEngine.Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying && a.clip == hermes.godsound);
 		Assert.Equal(1.1892f, tone.pitch);

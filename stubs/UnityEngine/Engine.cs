@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		internal static string pendingLoad;
 		internal static int frame;
-		static double clock;
+		static double clock, fixedClock; // fixedClock: time of the last physics step, every 0.02 s as in the engine
 		static bool pressed, released;
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
@@ -31,7 +31,8 @@ namespace UnityEngine
 			Input.up = released;
 			pressed = released = false;
 			foreach (var b in Live()) if (!b.started && b.live) { b.started = true; Call(b, "Start"); }
-			foreach (var b in Live()) if (b.started && b.live) Call(b, "FixedUpdate");
+			for (; fixedClock + 0.02 <= clock + Eps; fixedClock += 0.02)
+				foreach (var b in Live()) if (b.started && b.live) Call(b, "FixedUpdate");
 			foreach (var b in Live()) if (b.started && b.live) Call(b, "Update");
 			foreach (var c in coroutines.ToArray()) if (c.Ready) c.Next();
 			coroutines.RemoveAll(c => c.done);
@@ -85,7 +86,7 @@ namespace UnityEngine
 			Input.touches = new Touch[0];
 			Input.multiTouchEnabled = true;
 			frame = 0;
-			clock = 0;
+			clock = fixedClock = 0;
 			Time.time = Time.deltaTime = 0f;
 			AudioListener.pause = false;
 			Screen.width = 1024;
