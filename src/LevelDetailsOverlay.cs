@@ -41,10 +41,11 @@ public class LevelDetailsOverlay : MonoBehaviour {
 	string levelNameLocalizationKey;
 
 	/// <summary>
-	/// Clears bars and targets so reopening for another level animates from zero instead of from
-	/// the last level's values.
+	/// Clears bars, targets and medals so reopening for another level animates from zero instead of
+	/// from the last level's values.
 	/// </summary>
 	private void ResetValues() {
+		UpdateStarSheep(false, false, false);
 		this.sheepSlider.value = 0;
 		this.flowerSlider.value = 0;
 		this.sheepHitScore = 0;
@@ -59,13 +60,13 @@ public class LevelDetailsOverlay : MonoBehaviour {
 		// target.
 		if(animateScore) {
 			if(currentSheepBarFill <= sheepHitScore) {
-				sheepSlider.value = currentSheepBarFill;
 				// Fill is in percent per second; with barFillSpeed 50 a full bar takes two
-				// seconds.
+				// seconds. The last step stops at the target.
 				currentSheepBarFill += Time.deltaTime * barFillSpeed;
+				sheepSlider.value = Mathf.Min(currentSheepBarFill, sheepHitScore);
 			} else if(currentFlowerBarFill <= flowerHitScore) {
-				flowerSlider.value = currentFlowerBarFill;
 				currentFlowerBarFill += Time.deltaTime * barFillSpeed;
+				flowerSlider.value = Mathf.Min(currentFlowerBarFill, flowerHitScore);
 			} else {
 				animateScore = false;
 			}
@@ -101,15 +102,15 @@ public class LevelDetailsOverlay : MonoBehaviour {
 			animateScore = true;
 			
 
-			// Medal bands: above 0 and under 50 is bronze, 50 to 90 silver, above 90 gold. Exactly
-			// 0 changes no medal, leaving the previous state.
+			// Medal bands: above 0 and under 50 is bronze, 50 to under 90 silver, 90 and above gold.
+			// Exactly 0 shows no medal.
 			float percentOfRound = selectedLevel.CalculatePercentageOfLevel();
 			
 			if(percentOfRound > 0 && percentOfRound < 50) {
 				UpdateStarSheep(true, false, false);
-			} else if (percentOfRound >= 50 && percentOfRound <= 90) {
+			} else if (percentOfRound >= 50 && percentOfRound < 90) {
 				UpdateStarSheep(false, true, false);
-			} else if(percentOfRound > 90) {		
+			} else if(percentOfRound >= 90) {		
 				UpdateStarSheep(false, false, true);
 			}
 		} else {

@@ -58,9 +58,9 @@ public class WorldMapLevel : MonoBehaviour {
 			float percentOfLevel = CalculatePercentageOfLevel();
 			if(percentOfLevel > 0 && percentOfLevel < 50) {
 				UpdateStarSheep(true, false, false);
-			} else if (percentOfLevel >= 50 && percentOfLevel <= 90) {
+			} else if (percentOfLevel >= 50 && percentOfLevel < 90) {
 				UpdateStarSheep(false, true, false);
-			} else if(percentOfLevel > 90) {		
+			} else if(percentOfLevel >= 90) {		
 				UpdateStarSheep(false, false, true);
 			}
 		} else {

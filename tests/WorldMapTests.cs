@@ -146,7 +146,7 @@ public class WorldMapTests : IDisposable
 	[Fact]
 	public void J4_LevelDetailsAndComicOverlay()
 	{
-		Done(7, 3, 3, 1);
+		Done(7, 3, 3, 1, 0, 0);
 		Power(God.Zeus, 2);
 		Power(God.Hermes, 1);
 		Stats.Consumables[0] = 4;
@@ -165,6 +165,10 @@ public class WorldMapTests : IDisposable
 		Assert.Equal(new[] { "2", "1", "4" }, row.Select(p => p.GetComponentInChildren<Text>().text));
 		Assert.Equal(new[] { 0f, 10, 20 }, row.Select(p => p.anchoredPosition.x));
 		Assert.Same(d.zeusGodLevels[2], d.zeusGodPower.GetComponent<Image>().sprite);
+		// Level03 was played but nothing collected: no medal, not Level02's.
+		d.gameObject.SetActive(false);
+		Lvl(3).ShowDetails();
+		Assert.Equal("none", Medal(d));
 		Lvl(1).isGodLevel = true;
 		Lvl(1).ShowDetails();
 		Assert.True(Find("ComicDetailsOverlay").activeSelf);
@@ -489,8 +493,8 @@ public class WorldMapTests : IDisposable
 	[InlineData(0, "none")]
 	[InlineData(99, "bronze")]
 	[InlineData(100, "silver")]
-	[InlineData(180, "silver")]
-	[InlineData(181, "gold")]
+	[InlineData(179, "silver")]
+	[InlineData(180, "gold")]
 	public void MedalBands(int collected, string medal)
 	{
 		Stats.CompletedLevels.Add(new Level { LevelName = "Level01", CollectedSheep = collected });
