@@ -179,9 +179,9 @@ public class Flower : MonoBehaviour {
 		{
 			flowerTimer = newTimer;
 			currentTimer = newTimer;
-			// Scales the wait by the stages already eaten; for example a new timer of 2 with 3
-			// stages and 1 left gives 6.
-			currentTimer = currentTimer * flowerStages / stagesLeft;
+			// The next bite waits one bite of the new timer; for example a new timer of 1.5 with 3
+			// stages gives 0.5.
+			currentTimer = currentTimer / flowerStages;
 		}
 		
 		yield return new WaitForSeconds(timeUntilRevert);

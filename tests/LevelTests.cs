@@ -477,12 +477,12 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Theory]
-	[InlineData(100, 1.5f, 10f, false, false, "6 8 10")]
-	[InlineData(99, 1.5f, 10f, true, false, "6 10 14")]
-	[InlineData(99, 1.5f, 1f, false, false, "6 10 14")]
-	[InlineData(99, 1.5f, 10f, false, true, "4 13 15")]
+	[InlineData(100, 1.5f, 10f, false, false, "2 4 6")]
+	[InlineData(99, 1.5f, 10f, true, false, "2 6 10")]
+	[InlineData(99, 1.5f, 0.75f, false, false, "2 4 8")]
+	[InlineData(99, 1.5f, 10f, false, true, "4 6 8")]
 	// The later bites land while the first bite's growth still runs: the growths add up.
-	[InlineData(99, 0.3f, 10f, false, true, "4 6 6")]
+	[InlineData(99, 0.3f, 10f, false, true, "4 5 5")]
 	// Bites in quarter seconds after the sheep arrives.
 	public void FlowerSpeedChangeAltersBiteTimer(int total, float speed, float revert, bool reset, bool late, string bites)
 	{
