@@ -83,6 +83,20 @@ public class Mud : MonoBehaviour
 	
 	public void Update()
 	{
+		// A sheep destroyed or switched off in the mud sends no trigger exit, so it is dropped here.
+		for (int i = sheepWithin.Count - 1; i >= 0; i--)
+		{
+			if (sheepWithin[i] == null || !sheepWithin[i].gameObject.activeInHierarchy)
+			{
+				sheepWithin.RemoveAt(i);
+			}
+		}
+
+		if (!soundRepeater.mute && sheepWithin.Count == 0)
+		{
+			soundRepeater.mute = true;
+		}
+
 		foreach (Sheep sheep in sheepWithin)
 		{
 			float distanceZ = sheep.transform.position.z - colliderFrontPositionZ;

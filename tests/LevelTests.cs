@@ -587,6 +587,11 @@ public class LevelTests : System.IDisposable
 		Assert.Equal(0.5f, rb.angularDrag);
 		Assert.Equal(2f, rb.mass);
 		Assert.True(rep.mute);
+		// A sheep destroyed in the mud sends no exit: the mud lets it go and falls silent.
+		m.SendMessage(In, s.collider);
+		Object.Destroy(s.gameObject);
+		Engine.Run(0.1f);
+		Assert.True(rep.mute);
 	}
 
 	[Theory]
