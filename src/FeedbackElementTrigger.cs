@@ -38,6 +38,7 @@ public class FeedbackElementTrigger : MonoBehaviour
 	public void Hide ()
 	{
 		animator.StopPlayback();
+		gameObject.SetActive(false);
 	}
 	
 	protected virtual void Update ()
