@@ -47,7 +47,7 @@ public class Cyclops : MonoBehaviour
     private Animator animator;
     private Bounds skinnedMeshBounds;
     private IList<GameObject> currentlyGrabbedSheep;
-    private AudioPool audio;
+    private AudioPool audioPool;
     private bool isGrabbing;
 
     [SerializeField] private Transform modelGeo;
@@ -56,8 +56,8 @@ public class Cyclops : MonoBehaviour
 
     public void Start()
     {
-        audio = SceneSingleton<AudioPool>.Instance;
-        audio.PlaySound(-1,cyclopsVolume, audioClips.enterCyclops, 1f);
+        audioPool = SceneSingleton<AudioPool>.Instance;
+        audioPool.PlaySound(-1,cyclopsVolume, audioClips.enterCyclops, 1f);
 
         animator = GetComponent<Animator>();
         currentlyGrabbedSheep = new List<GameObject>();
@@ -71,7 +71,7 @@ public class Cyclops : MonoBehaviour
         EventManager.OnEnterDangerZone += OnSheepEnterDangerZone;
         EventManager.OnEnterDeathZone += OnSheepEnterDeathZone;
         EventManager.OnLastSheepExitDangerZone += OnLastSheepExitDangerZone;
-        LevelEvents.OnLevelEnd += new LevelEvents.EndLevelAction(RageOnLevelEnd);
+        LevelEvents.OnLevelEnd += RageOnLevelEnd;
 
         trailCyclopsHand.enabled = false;
         isGrabbing = false;
@@ -120,7 +120,7 @@ public class Cyclops : MonoBehaviour
                 // forward.
                 positionOffset = cyclopsNearTempleThreshold;
                 animator.SetBool("Enraged", true);
-                audio.PlaySound(-1, cyclopsVolume, audioClips.rageFit, 1f);
+                audioPool.PlaySound(-1, cyclopsVolume, audioClips.rageFit, 1f);
             }
         }
         else
@@ -160,7 +160,7 @@ public class Cyclops : MonoBehaviour
             isGrabbing = true;
             trailCyclopsHand.enabled = true;
             animator.SetTrigger("GrabRight");
-            audio.PlaySound(-1, cyclopsVolume, audioClips.grab, 1f);
+            audioPool.PlaySound(-1, cyclopsVolume, audioClips.grab, 1f);
         }
     }
 
@@ -190,7 +190,7 @@ public class Cyclops : MonoBehaviour
         EventManager.OnEnterDangerZone -= OnSheepEnterDangerZone;
         EventManager.OnEnterDeathZone -= OnSheepEnterDeathZone;
         EventManager.OnLastSheepExitDangerZone -= OnLastSheepExitDangerZone;
-        LevelEvents.OnLevelEnd -= new LevelEvents.EndLevelAction(RageOnLevelEnd);
+        LevelEvents.OnLevelEnd -= RageOnLevelEnd;
     }
 
     /// <summary>
@@ -204,12 +204,12 @@ public class Cyclops : MonoBehaviour
         if (currentlyGrabbedSheep.Count > 0)
         {
             animator.SetTrigger("GrabSucceed");
-            audio.PlaySound(-1, cyclopsVolume, audioClips.snatch, 1f);
+            audioPool.PlaySound(-1, cyclopsVolume, audioClips.snatch, 1f);
         }
         else
         {
             animator.SetTrigger("GrabFail");
-            audio.PlaySound(-1, cyclopsVolume, audioClips.grabFail, 1f);
+            audioPool.PlaySound(-1, cyclopsVolume, audioClips.grabFail, 1f);
         }
     }
 
