@@ -178,10 +178,9 @@ public class Flower : MonoBehaviour {
 		if (coroutinesRunning <= 1)
 		{
 			flowerTimer = newTimer;
-			currentTimer = newTimer;
 			// The next bite waits one bite of the new timer; for example a new timer of 1.5 with 3
 			// stages gives 0.5.
-			currentTimer = currentTimer / flowerStages;
+			currentTimer = newTimer / flowerStages;
 		}
 		
 		yield return new WaitForSeconds(timeUntilRevert);

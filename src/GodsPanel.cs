@@ -141,15 +141,14 @@ public class GodsPanel : MonoBehaviour {
 				// Only the red channel carries the deity code, in bands of 10 on the 0..255 scale.
 				total += c.r * 255;
 			}
-			total = total / (float) colors.Length;		
+			total = total / colors.Length;		
 			// Rounds up to the band; e.g. an average red of 34 gives ceil(3.4) = 4, so red 31..40
 			// selects enum value 4 and red 0 selects value 0.
-			float nearestGodHex = Mathf.Ceil(total / 10.0f); 
-			int nearestGodHexInt = (int) nearestGodHex;
+			int nearestGodHex = (int) Mathf.Ceil(total / 10.0f);
 			
 			// Rejects codes past the last deity, e.g. unpainted white areas (255 gives 26).
-			if(nearestGodHexInt >= 0 && nearestGodHexInt < godCount){
-				switch ((God)nearestGodHexInt){
+			if(nearestGodHex >= 0 && nearestGodHex < godCount){
+				switch ((God)nearestGodHex){
 				case God.Aphrodite:
 					// Activate does nothing if the deity is already active, so repeated taps don't
 					// replay its sound.

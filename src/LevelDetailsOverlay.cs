@@ -97,8 +97,8 @@ public class LevelDetailsOverlay : MonoBehaviour {
 
 			// Percent of the bar, 0 to 100; 3 of 7 sheep gives about 42.9. A level with zero
 			// flowers gives NaN or infinity here.
-			sheepHitScore = (((float)level.CollectedSheep / (float)this.selectedLevel.sheepInLevel) * 100);
-			flowerHitScore = (((float)level.CollectedFlowers / (float)this.selectedLevel.flowersInLevel) * 100);	
+			sheepHitScore = (((float)level.CollectedSheep / this.selectedLevel.sheepInLevel) * 100);
+			flowerHitScore = (((float)level.CollectedFlowers / this.selectedLevel.flowersInLevel) * 100);	
 			animateScore = true;
 			
 

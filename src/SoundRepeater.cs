@@ -73,12 +73,8 @@ public class SoundRepeater : MonoBehaviour
 		// array still fails here.
 		int index = Random.Range(0, audioClips.Length);
 		
-		AudioClip clip = audioClips[index];
-
-		audioSource.clip = clip;
-
-		float pitch = Random.Range(minPitch, maxPitch);
-		audioSource.pitch = pitch;
+		audioSource.clip = audioClips[index];
+		audioSource.pitch = Random.Range(minPitch, maxPitch);
 		
 		audioSource.Play();
 	}

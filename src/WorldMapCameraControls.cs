@@ -84,8 +84,7 @@ public class WorldMapCameraControls : MonoBehaviour {
 	void Update () {
 		if(moveCameraToLevel) {
 			// Moves at cameraSpeed units per second, 400 by default, without overshooting.
-			Vector3 newCameraMove = Vector3.MoveTowards(sourceTransform.position, destinationVector, cameraSpeed * Time.deltaTime);
-			sourceTransform.position = newCameraMove;
+			sourceTransform.position = Vector3.MoveTowards(sourceTransform.position, destinationVector, cameraSpeed * Time.deltaTime);
 			float distanceToDestination = Vector3.Distance(sourceTransform.position, destinationVector);
 			
 			// Stops within 1 unit of the target.

@@ -145,9 +145,7 @@ public class WorldMapLevel : MonoBehaviour {
 	public float CalculatePercentageOfLevel() {
 		float totalLevelSheeps = sheepInLevel+flowersInLevel;
 		float collectedSheepCount = IOManager.PlayerStatistics.GetCollectedSheepCount(this.levelName) + IOManager.PlayerStatistics.GetCollectedFlowerCount(this.levelName);
-		float percentPerSheep = (collectedSheepCount/totalLevelSheeps)*100;
-		
-		return percentPerSheep;
+		return (collectedSheepCount/totalLevelSheeps)*100;
 	}
 	
 	public void Awake() {

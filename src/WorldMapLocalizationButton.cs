@@ -12,7 +12,7 @@ public class WorldMapLocalizationButton : MonoBehaviour {
 	
 	// Use this for initialization
 	public void Start () {
-		this.imageScript = base.gameObject.GetComponent<UnityEngine.UI.Image> ();
+		this.imageScript = gameObject.GetComponent<UnityEngine.UI.Image> ();
 
 		// Keeps chosen language after scene changes
 		DontDestroyOnLoad(LanguageManager.Instance);

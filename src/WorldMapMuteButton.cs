@@ -18,7 +18,7 @@ public class WorldMapMuteButton : MonoBehaviour {
 	}
 
 	public void Start() {
-		imageScript = base.gameObject.GetComponent<UnityEngine.UI.Image> ();
+		imageScript = gameObject.GetComponent<UnityEngine.UI.Image> ();
 
 		
 		this.SetInitialSound (IOManager.PlayerStatistics.SoundIsMuted);
