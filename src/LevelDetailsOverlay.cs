@@ -106,11 +106,11 @@ public class LevelDetailsOverlay : MonoBehaviour {
 			// Exactly 0 shows no medal.
 			float percentOfRound = selectedLevel.CalculatePercentageOfLevel();
 			
-			if(percentOfRound > 0 && percentOfRound < 50) {
+			if(percentOfRound > UserInterfaceParameters.BRONZE_MINIMUM_VALUE && percentOfRound < UserInterfaceParameters.SILVER_MINIMUM_VALUE) {
 				UpdateStarSheep(true, false, false);
-			} else if (percentOfRound >= 50 && percentOfRound < 90) {
+			} else if (percentOfRound >= UserInterfaceParameters.SILVER_MINIMUM_VALUE && percentOfRound < UserInterfaceParameters.GOLD_MINIMUM_VALUE) {
 				UpdateStarSheep(false, true, false);
-			} else if(percentOfRound >= 90) {		
+			} else if(percentOfRound >= UserInterfaceParameters.GOLD_MINIMUM_VALUE) {		
 				UpdateStarSheep(false, false, true);
 			}
 		} else {
@@ -154,7 +154,7 @@ public class LevelDetailsOverlay : MonoBehaviour {
 			this.consumableEatSpeed.gameObject.SetActive(true);
 			this.consumableEatSpeed.anchoredPosition = startPosition + new Vector2((this.elementSpacing + this.consumableEatSpeed.sizeDelta.x) * this.elementCount++, 0);
 			
-			this.consumableEatSpeed.GetComponentInChildren<Text>().text = IOManager.PlayerStatistics.Consumables[0].ToString();
+			this.consumableEatSpeed.GetComponentInChildren<Text>().text = IOManager.PlayerStatistics.Consumables[(int)ConsumableTypes.EatSpeed].ToString();
 
 			powerPanelWidth += this.elementSpacing + this.consumableEatSpeed.sizeDelta.x;
 		} else {

@@ -56,11 +56,11 @@ public class WorldMapLevel : MonoBehaviour {
 	public void UpdateLevelLabels() {
 		if(IOManager.PlayerStatistics.HasCompletedLevel(levelName)) {
 			float percentOfLevel = CalculatePercentageOfLevel();
-			if(percentOfLevel > 0 && percentOfLevel < 50) {
+			if(percentOfLevel > UserInterfaceParameters.BRONZE_MINIMUM_VALUE && percentOfLevel < UserInterfaceParameters.SILVER_MINIMUM_VALUE) {
 				UpdateStarSheep(true, false, false);
-			} else if (percentOfLevel >= 50 && percentOfLevel < 90) {
+			} else if (percentOfLevel >= UserInterfaceParameters.SILVER_MINIMUM_VALUE && percentOfLevel < UserInterfaceParameters.GOLD_MINIMUM_VALUE) {
 				UpdateStarSheep(false, true, false);
-			} else if(percentOfLevel >= 90) {		
+			} else if(percentOfLevel >= UserInterfaceParameters.GOLD_MINIMUM_VALUE) {		
 				UpdateStarSheep(false, false, true);
 			}
 		} else {
