@@ -18,13 +18,13 @@ public class PantheonGodConsumable : PantheonGodBuyable {
 	public string GetProperLocalizationGodConsumableDescription(){
 		// Localisation key is the enum name plus "Description"; a missing key shows a visible
 		// placeholder rather than throwing.
-		string tierDescription = consumable.ToString() + "Description";
+		string consumableDescription = consumable.ToString() + "Description";
 
-		if (LanguageManager.Instance.HasKey(tierDescription)){
-			return LanguageManager.Instance.GetTextValue(tierDescription);
+		if (LanguageManager.Instance.HasKey(consumableDescription)){
+			return LanguageManager.Instance.GetTextValue(consumableDescription);
 		}
 
-		return "Localization not set for: " + tierDescription;
+		return "Localization not set for: " + consumableDescription;
 	}
 
 	public void OnEnable(){
