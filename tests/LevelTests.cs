@@ -7,7 +7,7 @@ using State = Sheep.SheepState;
 using Kind = DestroyableObject.DestroyableType;
 using Anim = AnimationStates.Sheep;
 
-// Level jobs J18–J28 and the rules under them.
+// The level, and the rules under it.
 public class LevelTests : System.IDisposable
 {
 	readonly GameObject root;
@@ -101,7 +101,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J18_ZonesFitTheViewFollowTheScreenAndFireEvents()
+	public void ZonesFitTheViewFollowTheScreenAndFireEvents()
 	{
 		var z = Zones();
 		var s = Sh();
@@ -180,7 +180,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J19_CyclopsChasesGrabsAndRagesAtLevelEnd()
+	public void CyclopsChasesGrabsAndRagesAtLevelEnd()
 	{
 		var cy = Cyc(out Sheep s);
 		Play();
@@ -293,7 +293,7 @@ public class LevelTests : System.IDisposable
 	static bool Dust(FallingPillar p) => p.fallingPillarImpactParticles.activeSelf || p.fallingPillarShakeParticles.activeSelf;
 
 	[Fact]
-	public void J20_LightningDestroysObjectsAndPillarParts()
+	public void LightningDestroysObjectsAndPillarParts()
 	{
 		var d = Obj(Kind.SOFT);
 		var p = Pillar();
@@ -357,7 +357,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J21_LightningScorchesThenKillsSheep()
+	public void LightningScorchesThenKillsSheep()
 	{
 		var d = DSheep();
 		var s = d.GetComponent<Sheep>();
@@ -391,7 +391,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J22_PillarFallsOnceAfterRandomDelay()
+	public void PillarFallsOnceAfterRandomDelay()
 	{
 		var p = Pillar();
 		p.fallingPillarImpactParticles.SetActive(false);
@@ -454,7 +454,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J23_SheepEatsFlowerInStages()
+	public void SheepEatsFlowerInStages()
 	{
 		var fl = Flo(out Sheep s);
 		Play();
@@ -545,7 +545,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J24_MudSlowsLiftsAndScalesThenRestores()
+	public void MudSlowsLiftsAndScalesThenRestores()
 	{
 		var m = MudAt(0.5f, 0.5f);
 		var s = MudSheep();
@@ -624,7 +624,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J25_LevelEndRaisesWallAndFadesMusic()
+	public void LevelEndRaisesWallAndFadesMusic()
 	{
 		var r = Wall();
 		var music = Add<AudioSource>("Music");
@@ -656,7 +656,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J26_FeedbackElementsShowHideAndSwitchOff()
+	public void FeedbackElementsShowHideAndSwitchOff()
 	{
 		var t = Add<Animator>("Toggle").gameObject.AddComponent<FeedbackElementToggle>();
 		var g = Add<Animator>("Trigger").gameObject.AddComponent<FeedbackElementTrigger>();
@@ -707,7 +707,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J27_SoundHelpersPlay()
+	public void SoundHelpersPlay()
 	{
 		var pool = Add<AudioPool>("Audio");
 		pool.poolSize = 2;
@@ -775,7 +775,7 @@ public class LevelTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J28_EmberPulsesAndRotationStaysFixed()
+	public void EmberPulsesAndRotationStaysFixed()
 	{
 		var cam = Cam();
 		var e = Add<Renderer>("Ember");

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Start, world map and pantheon jobs J1–J17 and the rules under them.
+// Start, world map and pantheon, and the rules under them.
 public class WorldMapTests : IDisposable
 {
 	readonly string dir = Directory.CreateTempSubdirectory("worldmap-").FullName;
@@ -80,7 +80,7 @@ public class WorldMapTests : IDisposable
 		Assert.True(Vector3.Distance(expected, actual) <= within, $"expected {expected}, got {actual}");
 
 	[Fact]
-	public void J1_GameStartShowsSplashesThenOpensComicOrMap()
+	public void GameStartShowsSplashesThenOpensComicOrMap()
 	{
 		Engine.LoadScene("Start");
 		LanguageManager language = LanguageManager.Instance;
@@ -107,7 +107,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J2_WorldMapOpensFromSavedProgress()
+	public void WorldMapOpensFromSavedProgress()
 	{
 		Done(7, 3, 3, 1, 5, 2);
 		Power(God.Zeus, 0);
@@ -125,7 +125,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J3_TokenWalksThePathOnceThenStandsAtItsEnd()
+	public void TokenWalksThePathOnceThenStandsAtItsEnd()
 	{
 		Done(7, 3, 3, 1, 5, 2);
 		Power(God.Zeus, 1);
@@ -144,7 +144,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_LevelDetailsAndComicOverlay()
+	public void LevelDetailsAndComicOverlay()
 	{
 		Done(7, 3, 3, 1, 0, 0);
 		Power(God.Zeus, 2);
@@ -178,7 +178,7 @@ public class WorldMapTests : IDisposable
 	[Theory]
 	[InlineData("", "Level02")]
 	[InlineData("Comic2", "Comic2")]
-	public void J5_PlaySelectedLevelLoadsTheLoadingScreen(string comic, string toLoad)
+	public void PlaySelectedLevelLoadsTheLoadingScreen(string comic, string toLoad)
 	{
 		Done(7, 3);
 		Map();
@@ -193,7 +193,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J6_CameraPansToLevelAndStops()
+	public void CameraPansToLevelAndStops()
 	{
 		Map();
 		WorldMapCameraControls cam = Get<WorldMapCameraControls>("Main Camera");
@@ -216,7 +216,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J7_LanguageAppliedAndToggled()
+	public void LanguageAppliedAndToggled()
 	{
 		PlayerPrefs.SetString("LanguageSetting", "da-DK");
 		Map();
@@ -234,7 +234,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J8_MuteAppliedToggledAndReappliedOnFocus()
+	public void MuteAppliedToggledAndReappliedOnFocus()
 	{
 		Stats.SoundIsMuted = true;
 		Map();
@@ -251,7 +251,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J9_WrenchTogglesSettings()
+	public void WrenchTogglesSettings()
 	{
 		Map();
 		WorldMapWrenchButton wrench = Get<WorldMapWrenchButton>("WrenchButton");
@@ -262,7 +262,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J10_MusicFadesInAndCrossFades()
+	public void MusicFadesInAndCrossFades()
 	{
 		Map();
 		WorldMapSoundManager music = Get<WorldMapSoundManager>("SoundManager");
@@ -288,7 +288,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J11_OneTimePopupUnlocksHermes()
+	public void OneTimePopupUnlocksHermes()
 	{
 		Unlockables.CheckForUnlocks("Level04");
 		Assert.False(PlayerPrefs.HasKey("HermesJustUnlocked"));
@@ -304,7 +304,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J12_AutoLoaderActsOncePerRequest()
+	public void AutoLoaderActsOncePerRequest()
 	{
 		GameObject shop = null, map = null, overlay = null;
 		Engine.RegisterScene("Shop", () => {
@@ -336,7 +336,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J13_TapPicksDeity()
+	public void TapPicksDeity()
 	{
 		Power(God.Zeus, 0);
 		Power(God.Hermes, 0);
@@ -361,7 +361,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J14_ItemDetailsInLoadedLanguage()
+	public void ItemDetailsInLoadedLanguage()
 	{
 		Power(God.Zeus, 1);
 		Power(God.Hermes, 0);
@@ -391,7 +391,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J15_BuyTier()
+	public void BuyTier()
 	{
 		Stats.Wool = 300;
 		Power(God.Zeus, 0);
@@ -416,7 +416,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J15_BuyConsumable()
+	public void BuyConsumable()
 	{
 		Stats.Wool = 1000;
 		Power(God.Hermes, 0);
@@ -434,7 +434,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J16_WoolOfferPanel()
+	public void WoolOfferPanel()
 	{
 		Map();
 		Pantheon();
@@ -453,7 +453,7 @@ public class WorldMapTests : IDisposable
 	}
 
 	[Fact]
-	public void J17_GlowPulses()
+	public void GlowPulses()
 	{
 		GameObject r = new GameObject("Scene");
 		r.SetActive(false);
